@@ -1,0 +1,8 @@
+namespace OFACLibrary
+{
+    public class SourceUsed
+    {
+        public string source;
+        public string publishDate;
+    }
+}
