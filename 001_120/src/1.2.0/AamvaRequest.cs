@@ -11,10 +11,16 @@ namespace AamvaHandler
     public class AamvaRequest
     {
         string APIKEY = "";
+        string BaseAddress = "https://validation-service.example";
 
         public AamvaRequest(string key)
         {
             APIKEY = key;
+        }
+
+        public AamvaRequest(string key, string baseAddress) : this(key)
+        {
+            BaseAddress = baseAddress;
         }
 
         public async Task<ValidationResponse> RequestValidationWithRawData(string barcodeContent)
@@ -26,7 +32,7 @@ namespace AamvaHandler
 
             try
             {
-                string apiUri = "https://validation-service.example/api/ServiceWebApp/ReceiveRawData";
+                string apiUri = BaseAddress + "/api/ServiceWebApp/ReceiveRawData";
         
                 Client.DefaultRequestHeaders.Accept.Clear();
                 Client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", APIKEY);
@@ -80,7 +86,7 @@ namespace AamvaHandler
 
             try
             {
-                string apiUri = "https://validation-service.example/api/ServiceWebApp/ReceiveDriversLicenseData";
+                string apiUri = BaseAddress + "/api/ServiceWebApp/ReceiveDriversLicenseData";
         
                 Client.DefaultRequestHeaders.Accept.Clear();
                 Client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", APIKEY);

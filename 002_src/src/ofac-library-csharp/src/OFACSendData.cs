@@ -23,6 +23,10 @@ namespace OFACLibrary
         /// Status code indicator
         /// </summary>
         public static int responseCode = 0;
+        /// <summary>
+        /// Address of the OFAC API
+        /// </summary>
+        public static string OfacApiUrl = @"https://search.ofac-api.com/v3";
 
         /// <summary>
         /// Task that Sends reuqest to OFAC API
@@ -34,7 +38,7 @@ namespace OFACLibrary
             HttpClient wcfClient = new HttpClient();
             try
             {
-                string wcfServiceUrl = @"https://search.ofac-api.com/v3";
+                string wcfServiceUrl = OfacApiUrl;
 
                 // lets make it wait 
                 wcfClient.Timeout = TimeSpan.FromSeconds(Convert.ToInt32(20));
