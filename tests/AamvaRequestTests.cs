@@ -36,5 +36,9 @@ public class AamvaRequestTests
         ValidationResponse response = await unreachable.RequestValidationWithDriversLicense(new DriversLicense { LicenseNumber = "04417260" });
         Assert.False(response.SuccessfulRequest);
         Assert.Equal("Not Successful - " + Assert.Single(response.Errors), response.ResponseMessage);
+
+        var unavailable = new AamvaRequest("key", Service.Unavailable());
+        Assert.Equal("Not Successful - Service Unavailable", (await unavailable.RequestValidationWithRawData("DAQT64235789")).ResponseMessage);
+        Assert.False((await unavailable.RequestValidationWithDriversLicense(new DriversLicense { LicenseNumber = "04417260" })).SuccessfulRequest);
     }
 }

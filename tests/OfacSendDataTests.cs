@@ -5,7 +5,7 @@ using Xunit;
 // OFACSendData keeps its outcome in static fields: its tests stay in this one class, which xunit runs one test at a time.
 public class OfacSendDataTests
 {
-    static Task Send(string address, string key, params string[] names)
+    static Task<(bool responseSuccess, int responseCode, string ResponseFromServer)> Send(string address, string key, params string[] names)
     {
         OFACSendData.OfacApiUrl = address + "/v3";
         return OFACSendData.SendDataToOFAC(new OfacRequest { apiKey = key, minScore = 80, cases = names.Select(name => new Case { name = name }).ToList() });
@@ -14,9 +14,11 @@ public class OfacSendDataTests
     [Fact]
     public async Task ListedNameMatchesAndUnlistedDoesNot()
     {
-        await Send(Service.Address, "key", "marisol vega", "Jane Smith");
-        OfacResponse response = JsonConvert.DeserializeObject<OfacResponse>(OFACSendData.ResponseFromServer);
-        Assert.True(OFACSendData.responseSuccess);
+        // Run beside a refused search, each call keeps its own outcome.
+        var outcomes = await Task.WhenAll(Send(Service.Address, "key", "marisol vega", "Jane Smith"), Send(Service.Address, "", "Jane Smith"));
+        OfacResponse response = JsonConvert.DeserializeObject<OfacResponse>(outcomes[0].ResponseFromServer);
+        Assert.True(outcomes[0].responseSuccess);
+        Assert.Equal(401, outcomes[1].responseCode);
         Assert.Equal(90002, Assert.Single(response.matches["marisol vega"]).uid);
         Assert.Empty(response.matches["Jane Smith"]);
     }

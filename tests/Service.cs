@@ -15,6 +15,17 @@ public static class Service
         return "http://127.0.0.1:" + port;
     }
 
+    // A server that answers every request with 503 and an empty body.
+    public static string Unavailable()
+    {
+        string address = FreeAddress();
+        var listener = new HttpListener();
+        listener.Prefixes.Add(address + "/");
+        listener.Start();
+        Task.Run(async () => { while (true) { var context = await listener.GetContextAsync(); context.Response.StatusCode = 503; context.Response.Close(); } });
+        return address;
+    }
+
     static string Start()
     {
         string address = FreeAddress();

@@ -53,7 +53,7 @@ namespace AamvaHandler
                 {
                     responseData = await response.Content.ReadAsStringAsync();
                 
-                    responseObject = JsonConvert.DeserializeObject<ValidationResponse>(responseData);
+                    responseObject = JsonConvert.DeserializeObject<ValidationResponse>(responseData) ?? new ValidationResponse { ResponseMessage = "Not Successful - " + response.ReasonPhrase };
                     
                     return responseObject;
                 }
@@ -108,7 +108,7 @@ namespace AamvaHandler
                 {
                     responseData = await response.Content.ReadAsStringAsync();
 
-                    responseObject = JsonConvert.DeserializeObject<ValidationResponse>(responseData);
+                    responseObject = JsonConvert.DeserializeObject<ValidationResponse>(responseData) ?? new ValidationResponse { ResponseMessage = "Not Successful - " + response.ReasonPhrase, Errors = new List<string> { response.ReasonPhrase } };
                     
                     return responseObject;
                 }

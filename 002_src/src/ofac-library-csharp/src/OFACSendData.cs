@@ -32,9 +32,13 @@ namespace OFACLibrary
         /// Task that Sends reuqest to OFAC API
         /// </summary>
         /// <param name="ofacRequest"></param>
-        /// <returns></returns>
-        public static async Task SendDataToOFAC(OfacRequest ofacRequest)
+        /// <returns>This call's own outcome; the static fields hold the outcome of the call that ended last</returns>
+        public static async Task<(Boolean responseSuccess, int responseCode, string ResponseFromServer)> SendDataToOFAC(OfacRequest ofacRequest)
         {
+            // This call's own outcome, kept apart from the static fields that a concurrent call also writes
+            Boolean responseSuccess = false;
+            string ResponseFromServer = "";
+            int responseCode = 0;
             HttpClient wcfClient = new HttpClient();
             try
             {
@@ -81,6 +85,10 @@ namespace OFACLibrary
                 ResponseFromServer = ex.Message;
                 ResponseFromServer = " : 3 : " + ResponseFromServer;
             }
+            OFACSendData.responseSuccess = responseSuccess;
+            OFACSendData.ResponseFromServer = ResponseFromServer;
+            OFACSendData.responseCode = responseCode;
+            return (responseSuccess, responseCode, ResponseFromServer);
         }
     }
 }
