@@ -29,7 +29,7 @@ namespace OFACLibrary
         public static string OfacApiUrl = @"https://search.ofac-api.com/v3";
 
         /// <summary>
-        /// Task that Sends reuqest to OFAC API
+        /// Task that Sends request to OFAC API
         /// </summary>
         /// <param name="ofacRequest"></param>
         /// <returns>This call's own outcome; the static fields hold the outcome of the call that ended last</returns>
@@ -39,51 +39,47 @@ namespace OFACLibrary
             Boolean responseSuccess = false;
             string ResponseFromServer = "";
             int responseCode = 0;
-            HttpClient wcfClient = new HttpClient();
+            HttpClient httpClient = new HttpClient();
             try
             {
-                string wcfServiceUrl = OfacApiUrl;
-
                 // lets make it wait 
-                wcfClient.Timeout = TimeSpan.FromSeconds(Convert.ToInt32(20));
+                httpClient.Timeout = TimeSpan.FromSeconds(20);
 
-                wcfClient.DefaultRequestHeaders.Accept.Clear();
-                wcfClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+                httpClient.DefaultRequestHeaders.Accept.Clear();
+                httpClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
 
                 // Serialize our concrete class into a JSON String
                 string jsonData = JsonConvert.SerializeObject(ofacRequest);
 
-                HttpResponseMessage wcfResponse = await wcfClient.PostAsync(wcfServiceUrl, new StringContent(jsonData, Encoding.UTF8, "application/json"));
-                if (wcfResponse.IsSuccessStatusCode)
+                HttpResponseMessage response = await httpClient.PostAsync(OfacApiUrl, new StringContent(jsonData, Encoding.UTF8, "application/json"));
+                if (response.IsSuccessStatusCode)
                 {
                     responseSuccess = true;
 
-                    ResponseFromServer = await wcfResponse.Content.ReadAsStringAsync();
+                    ResponseFromServer = await response.Content.ReadAsStringAsync();
 
-                    responseCode = (int)wcfResponse.StatusCode;
+                    responseCode = (int)response.StatusCode;
                 }
                 else
                 {
                     responseSuccess = false;
 
-                    ResponseFromServer = await wcfResponse.Content.ReadAsStringAsync();
+                    ResponseFromServer = await response.Content.ReadAsStringAsync();
 
-                    responseCode = (int)wcfResponse.StatusCode;
+                    responseCode = (int)response.StatusCode;
                 }
             }
             catch (HttpRequestException ex)
             {
                 responseSuccess = false;
                 responseCode = -1;
-                ResponseFromServer = ex.Message;
-                ResponseFromServer = " : 2 :" + ResponseFromServer;
+                ResponseFromServer = " : 2 :" + ex.Message;
             }
             catch (Exception ex)
             {
                 responseSuccess = false;
                 responseCode = -1;
-                ResponseFromServer = ex.Message;
-                ResponseFromServer = " : 3 : " + ResponseFromServer;
+                ResponseFromServer = " : 3 : " + ex.Message;
             }
             OFACSendData.responseSuccess = responseSuccess;
             OFACSendData.ResponseFromServer = ResponseFromServer;
