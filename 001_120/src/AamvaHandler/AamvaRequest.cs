@@ -35,7 +35,7 @@ namespace AamvaHandler
                 string apiUri = BaseAddress + "/api/ServiceWebApp/ReceiveRawData";
         
                 Client.DefaultRequestHeaders.Accept.Clear();
-                Client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", APIKEY);
+                Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", APIKEY);
 
                 Client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
@@ -89,7 +89,7 @@ namespace AamvaHandler
                 string apiUri = BaseAddress + "/api/ServiceWebApp/ReceiveDriversLicenseData";
         
                 Client.DefaultRequestHeaders.Accept.Clear();
-                Client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", APIKEY);
+                Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", APIKEY);
 
                 Client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
